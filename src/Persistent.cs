@@ -60,6 +60,7 @@ public class Persistent : MonoBehaviour
             
 
             m_created = true;
+            DontDestroyOnLoad(gameObject);
             self = this;
             AdHandler.init( false);
             PoolManager.init();

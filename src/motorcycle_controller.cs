@@ -938,6 +938,7 @@ public static bool hasCrashed { get {
                 }
             }
         }
+        last_altitude = altitude;
 
         
 		if(!finished && !hasCrashed ) {
@@ -1343,7 +1344,6 @@ public static bool hasCrashed { get {
 		lastOnGround = onGround;
         lastFallingSpeed = fallingSpeed;
 
-        last_altitude = altitude;
 	}
 
     bool lastOnGround = false;

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ThrottleStick : MonoBehaviour {
+	public Vector2 pos;
+}

@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine (UnityEngine.Bounds): plain work only, no rendering.
+namespace UnityEngine;
+
+public struct Bounds {
+	public Bounds(Vector3 center, Vector3 size) {
+		this.center = center;
+		extents = size * 0.5f;
+	}
+
+	public Vector3 center { get; set; }
+	public Vector3 extents { get; set; }
+	public Vector3 size => extents * 2;
+	public Vector3 min => center - extents;
+	public Vector3 max => center + extents;
+
+	public bool Contains(Vector3 point) {
+		Vector3 low = min, high = max;
+		return point.x >= low.x && point.x <= high.x && point.y >= low.y && point.y <= high.y && point.z >= low.z && point.z <= high.z;
+	}
+}
