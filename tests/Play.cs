@@ -1,31 +1,38 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 public static class Play {
+	static List<(FieldInfo, object)> fresh = new List<(FieldInfo, object)>();
+
+	static Play() {
+		foreach(Assembly assembly in new Assembly[] {typeof(Host).Assembly, typeof(Persistent).Assembly}) {
+			foreach(Type type in assembly.GetTypes()) {
+				if(!type.ContainsGenericParameters) {
+					RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+					foreach(FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+						if(!field.IsLiteral && !field.IsInitOnly) {
+							fresh.Add((field, field.GetValue(null)));
+						}
+					}
+				}
+			}
+		}
+	}
+
 	public static void boot(RuntimePlatform platform = RuntimePlatform.LinuxPlayer) {
-		reset(typeof(Host).Assembly);
-		reset(typeof(Persistent).Assembly);
+		foreach((FieldInfo field, object value) in fresh) {
+			field.SetValue(null, value is Array array ? array.Clone() : value is IEnumerable && !(value is string) ? Activator.CreateInstance(value.GetType()) : value);
+		}
 		Application.platform = platform;
 		Scenes.register();
 		Application.LoadLevel(0);
 		frames(2);
-	}
-
-	static void reset(Assembly assembly) {
-		foreach(Type type in assembly.GetTypes()) {
-			if(type.ContainsGenericParameters) {
-				continue;
-			}
-			foreach(FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
-				if(!field.IsLiteral && !field.IsInitOnly) {
-					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-				}
-			}
-			type.TypeInitializer?.Invoke(null, null);
-		}
 	}
 
 	public static void frames(int count, params KeyCode[] keys) {

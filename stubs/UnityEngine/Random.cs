@@ -2,7 +2,14 @@
 namespace UnityEngine;
 
 public static class Random {
-	static System.Random generator = new System.Random(1234);
+	static uint state = 2463534242;
 
-	public static float value => generator.Next(1 << 24) / (float)(1 << 24);
+	public static float value {
+		get {
+			state ^= state << 13;
+			state ^= state >> 17;
+			state ^= state << 5;
+			return (state >> 8) / (float)(1 << 24);
+		}
+	}
 }
