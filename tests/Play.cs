@@ -57,4 +57,11 @@ public static class Play {
 		plane.body.velocity = Vector3.zero;
 		throttle(0.45f);
 	}
+
+	public static void rescue(Motorcycle_Controller plane, int saved) {
+		hoverAt(plane, new Vector3(-0.5f, 1.6f, 45));
+		for(int i = 0; i < 1000 && plane.passengersCollected < saved; i++) {
+			frames(1);
+		}
+	}
 }
