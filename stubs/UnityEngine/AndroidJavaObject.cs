@@ -13,7 +13,6 @@ public class AndroidJavaObject {
 
 	public void Call(string methodName, params object[] args) => log(className + "." + methodName, args);
 	public T Call<T>(string methodName, params object[] args) => reply<T>(className + "." + methodName, args);
-	public void CallStatic(string methodName, params object[] args) => log(className + "." + methodName, args);
 	public T CallStatic<T>(string methodName, params object[] args) => reply<T>(className + "." + methodName, args);
 	public T GetStatic<T>(string fieldName) => reply<T>(className + "." + fieldName, null);
 

@@ -1,11 +1,10 @@
-// Stand-in for the Unity engine (UnityEngine.Animation): remembers what plays, animates nothing.
+// Stand-in for the Unity engine (UnityEngine.Animation): keeps each clip's speed, animates nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
 public class Animation : Behaviour {
 	Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-	string playing;
 
 	public AnimationState this[string name] {
 		get {
@@ -14,14 +13,7 @@ public class Animation : Behaviour {
 		}
 	}
 
-	public bool Play() => Play("");
+	public bool Play(string animation) => true;
 
-	public bool Play(string animation) {
-		playing = animation;
-		return true;
-	}
-
-	public void Stop() => playing = null;
-
-	public bool IsPlaying(string name) => playing == name;
+	public void Stop() { }
 }

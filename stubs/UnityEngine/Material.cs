@@ -2,7 +2,6 @@
 namespace UnityEngine;
 
 public class Material : Object {
-	public Material() { }
 	public Material(string name) { this.name = name; }
 
 	public Vector2 mainTextureOffset { get; set; }

@@ -30,8 +30,6 @@ public struct Quaternion {
 		return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 	}
 
-	public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
 	public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
 		Vector3 z = forward.normalized;
 		if (z == Vector3.zero) return identity;

@@ -18,9 +18,7 @@ public class Rigidbody : Component {
 
 	public void AddForce(Vector3 force, ForceMode mode) {
 		if (mode == ForceMode.Force) this.force += force;
-		else if (mode == ForceMode.Acceleration) acceleration += force;
-		else if (mode == ForceMode.Impulse) velocity += force / mass;
-		else velocity += force;
+		else acceleration += force;
 	}
 
 	internal void step(List<BoxCollider> boxes) {

@@ -30,8 +30,6 @@ public class Transform : Component, IEnumerable {
 		}
 	}
 
-	public int childCount => children.Count;
-	public Transform GetChild(int index) => children[index];
 	public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
 	public Vector3 lossyScale => isRoot ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);

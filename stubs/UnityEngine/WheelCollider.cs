@@ -7,7 +7,6 @@ public class WheelCollider : Collider {
 	public WheelFrictionCurve forwardFriction { get; set; }
 	public WheelFrictionCurve sidewaysFriction { get; set; }
 	public float brakeTorque { get; set; }
-	public float motorTorque { get; set; }
 
 	public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.one * (2 * radius));
 }
