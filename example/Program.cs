@@ -20,11 +20,16 @@ public static class Program {
 			if(words.Length == 0) {
 				continue;
 			}
+			int count;
+			if(!int.TryParse(words[0], out count) || !words.Skip(1).All(word => Enum.TryParse(word, true, out KeyCode _))) {
+				Console.WriteLine("not FRAMES [KEY ...] with Unity KeyCode names: " + line);
+				continue;
+			}
 			KeyCode[] keys = words.Skip(1).Select(word => Enum.Parse<KeyCode>(word, true)).ToArray();
 			if(Persistent.inBackScreen && keys.Contains(KeyCode.Return)) {
 				Persistent.hideBackScreen();
 			}
-			for(int i = int.Parse(words[0]); i > 0; i--) {
+			for(int i = count; i > 0; i--) {
 				Host.frame(keys);
 			}
 			Console.WriteLine(status());

@@ -32,9 +32,7 @@ public class FlightTests {
 	public void aeroplaneModeFliesForward() {
 		Play.boot();
 		Motorcycle_Controller plane = Play.startLevel(1);
-		Play.frames(40, KeyCode.W);
-		Play.frames(300);
-		Play.frames(1, KeyCode.Space);
+		Play.climbToAeroplaneMode();
 		Play.frames(200);
 		Assert.True(plane.transform.position.z > 10);
 		Assert.True(Motorcycle_Controller.forwardSpeed > 3);
@@ -115,9 +113,7 @@ public class FlightTests {
 	public void theNeedlesFollowAltitudeAndForwardSpeed() {
 		Play.boot();
 		Motorcycle_Controller plane = Play.startLevel(1);
-		Play.frames(40, KeyCode.W);
-		Play.frames(300);
-		Play.frames(1, KeyCode.Space);
+		Play.climbToAeroplaneMode();
 		Play.frames(100);
 		Assert.True(Motorcycle_Controller.forwardSpeed > 1);
 		Assert.Equal(360 - 4 * Motorcycle_Controller.altitude, MeshAltimeter.self.needleHolder.transform.localEulerAngles.z, 1);

@@ -58,6 +58,12 @@ public static class Play {
 		throttle(0.45f);
 	}
 
+	public static void climbToAeroplaneMode() {
+		frames(40, KeyCode.W);
+		frames(300);
+		frames(1, KeyCode.Space);
+	}
+
 	public static void rescue(Motorcycle_Controller plane, int saved) {
 		hoverAt(plane, new Vector3(-0.5f, 1.6f, 45));
 		for(int i = 0; i < 1000 && plane.passengersCollected < saved; i++) {
