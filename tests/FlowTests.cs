@@ -105,6 +105,7 @@ public class FlowTests {
 		Assert.Equal(0, Time.timeScale);
 		Assert.False(MooHud.self.radar_quad.activeSelf);
 		Assert.Equal(0, plane.body.GetComponent<AudioSource>().volume);
+		Assert.False(AdHandler.showing);
 
 		Persistent.hideBackScreen();
 		Play.frames(1);
