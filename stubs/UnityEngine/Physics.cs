@@ -26,9 +26,7 @@ public static class Physics {
 				exit = Mathf.Min(exit, t2);
 			}
 			if (axis < 0 || enter > exit || enter > maxDistance || (found && enter >= hitInfo.distance)) continue;
-			Vector3 normal = Vector3.zero;
-			normal[axis] = d[axis] > 0 ? -1 : 1;
-			hitInfo = new RaycastHit { point = origin + d * enter, normal = normal, distance = enter, collider = box };
+			hitInfo = new RaycastHit { point = origin + d * enter, distance = enter, collider = box };
 			found = true;
 		}
 		return found;
