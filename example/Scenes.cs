@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public static class Scenes {
-	public const int LEVEL_COUNT = 30;
+	const int LEVEL_COUNT = 30;
 
 	public static void register() {
 		Host.addScene(0, buildLoading);
