@@ -254,11 +254,13 @@ public class MeshRadar : MonoBehaviour {
 		if(targetList != null) {
 			//travellers
 			for(int i = targetList.Count-1; i >= 0; i--) {
+				if(targetList[i] == null && texes[i] != null) {GameObject.Destroy(texes[i]);}
 				removeTarget(targetList[i]);
 			}
 		}
 
 		targetList = new List<GameObject>{};
 		texes = new List<GameObject>{};
+		enabledList = new List<bool>{};
 	}
 }

@@ -72,11 +72,16 @@ public class RescueTests {
 		Assert.Equal(new bool[] {true, false}, MeshRadar.enabledList);
 		Assert.Equal(2, MeshRadar.texes.Count);
 
+		GameObject lastTex = MeshRadar.texes[1];
+		GameObject.Destroy(targets[2]);
+		Play.frames(1);
 		MeshRadar.self.needleBit.SetActive(false);
 		MeshRadar.clearTargets();
+		Play.frames(1);
 		Assert.Empty(MeshRadar.targetList);
 		Assert.Empty(MeshRadar.enabledList);
 		Assert.Empty(MeshRadar.texes);
+		Assert.True(lastTex == null);
 		Assert.True(MeshRadar.self.needleBit.activeSelf);
 	}
 
