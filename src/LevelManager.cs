@@ -52,7 +52,7 @@ public class LevelManager {
 	}
 
 	public static void LevelComplete() {
-		if(!playing) {return;}
+		if(!playing || Motorcycle_Controller.hasCrashed) {return;}
 
 		playing = false;
 		Motorcycle_Controller.setFinished();

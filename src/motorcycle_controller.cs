@@ -1491,7 +1491,7 @@ public static bool hasCrashed { get {
 		
         Vector3 tempLocalVel = body.transform.InverseTransformDirection(body.velocity);
         forwardSpeed = tempLocalVel.z;
-        fallingSpeed = tempLocalVel.y;
+        fallingSpeed = -tempLocalVel.y;
 
 
         float buffedSpeed = forwardSpeed;
@@ -1710,7 +1710,7 @@ public static bool hasCrashed { get {
         Vector3 tempLocalVel = body.transform.InverseTransformDirection(body.velocity);
 
         forwardSpeed = tempLocalVel.z;
-        fallingSpeed = tempLocalVel.y;
+        fallingSpeed = -tempLocalVel.y;
     }
 
     float fixDegrees(float iVal) {

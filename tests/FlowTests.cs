@@ -39,14 +39,19 @@ public class FlowTests {
 	public void landingSlowlyInTheZoneFinishesTheLevelButNotOutsideIt() {
 		Play.boot();
 		Motorcycle_Controller plane = Play.startLevel(1);
-		plane.transform.position = new Vector3(0, 3, 60);
+		Play.takeOff();
+		Play.hoverAt(plane, new Vector3(0, 1.5f, 60));
+		Play.throttle(0.25f);
 		Play.frames(300);
 		Assert.True(plane.onGround);
 		Assert.True(LevelManager.playing);
 		Assert.True(LevelScript.exitTrigger.GetComponent<BoardingTriggers>().beacons[0].activeSelf);
 
-		plane.transform.position = new Vector3(0, 3, 85);
+		Play.takeOff();
+		Play.hoverAt(plane, new Vector3(0, 1.5f, 85));
+		Play.throttle(0.25f);
 		Play.frames(300);
+		Assert.False(Motorcycle_Controller.hasCrashed);
 		Assert.False(LevelManager.playing);
 		Assert.True(Motorcycle_Controller.hasFinished);
 		Assert.False(LevelScript.exitTrigger.GetComponent<BoardingTriggers>().beacons[0].activeSelf);
@@ -58,14 +63,16 @@ public class FlowTests {
 	}
 
 	[Fact]
-	public void aNoseDiveIntoTheGroundCrashesAndThrottleRestartsTheLevel() {
+	public void aHardLandingCrashesWithoutFinishingAndThrottleRestartsTheLevel() {
 		Play.boot();
 		Motorcycle_Controller plane = Play.startLevel(1);
-		plane.transform.position = new Vector3(0, 0.95f, 20);
-		plane.transform.rotation = Quaternion.Euler(15, 0, 0);
-		plane.body.velocity = new Vector3(0, -0.5f, 8);
-		Play.frames(40);
+		Play.takeOff();
+		Play.hoverAt(plane, new Vector3(0, 2.5f, 85));
+		Play.throttle(0);
+		Play.frames(300);
 		Assert.True(Motorcycle_Controller.hasCrashed);
+		Assert.True(LevelManager.playing);
+		Assert.Equal(1, LevelManager.currentLevelID);
 		Assert.Equal("Crashed! Throttle to restart.", Persistent.self.toast1.text);
 
 		Play.frames(36, KeyCode.W);

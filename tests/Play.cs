@@ -58,6 +58,11 @@ public static class Play {
 		throttle(0.45f);
 	}
 
+	public static void takeOff() {
+		throttle(1);
+		frames(150);
+	}
+
 	public static void climbToAeroplaneMode() {
 		frames(40, KeyCode.W);
 		frames(300);
