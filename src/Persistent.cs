@@ -76,11 +76,11 @@ public class Persistent : MonoBehaviour
 	{
 	    if( focusStatus == false)
 	    {
-	        paused = false;
+	        paused = true;
 	    }
 	    else
 	    {
-	        paused = true;
+	        paused = false;
 	    }
 	}
 
