@@ -7,7 +7,7 @@ public class PoolManager {
 	public static void init() {
 		icons = new Dictionary<string, Material>();
 		foreach(string iconName in new string[] {"radarsphere", "radarbonk", "radarline"}) {
-			icons[iconName] = new Material(iconName);
+			icons[iconName] = (Material)Resources.Load(iconName, typeof(Material));
 		}
 	}
 
