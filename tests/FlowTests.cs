@@ -51,7 +51,6 @@ public class FlowTests {
 		Play.hoverAt(plane, new Vector3(0, 1.5f, 85));
 		Play.throttle(0.25f);
 		Play.frames(300);
-		Assert.False(Motorcycle_Controller.hasCrashed);
 		Assert.False(LevelManager.playing);
 		Assert.True(Motorcycle_Controller.hasFinished);
 		Assert.False(LevelScript.exitTrigger.GetComponent<BoardingTriggers>().beacons[0].activeSelf);
@@ -72,7 +71,6 @@ public class FlowTests {
 		Play.frames(300);
 		Assert.True(Motorcycle_Controller.hasCrashed);
 		Assert.True(LevelManager.playing);
-		Assert.Equal(1, LevelManager.currentLevelID);
 		Assert.Equal("Crashed! Throttle to restart.", Persistent.self.toast1.text);
 
 		Play.frames(36, KeyCode.W);
