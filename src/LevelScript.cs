@@ -128,7 +128,7 @@ public class LevelScript : MonoBehaviour {
 		if (state == STATE_TAKEOFF && validState()) {
 			//jump the start-->end if you want
 			if(Persistent.inEditor && Input.GetKeyDown(KeyCode.B)) {
-				Motorcycle_Controller.self.transform.position = AirportManager.currentEndPoint.transform.position+AirportManager.currentEndPoint.transform.up*5.0f+new Vector3(0,1,0);
+				Motorcycle_Controller.self.transform.position = AirportManager.currentEndPoint.transform.position+AirportManager.currentEndPoint.transform.up*5.0f+Vector3.up;
 				Motorcycle_Controller.self.transform.forward =  AirportManager.currentEndPoint.transform.up*-1;
 				state = STATE_FLIGHT;
 				Instructor.hideAllInstruction();
@@ -284,7 +284,7 @@ public class LevelScript : MonoBehaviour {
 		if (state == STATE_FLIGHT && validState()) {
 			//jump the start-->end if you want
 			if(Persistent.inEditor && Input.GetKeyDown(KeyCode.B)) {
-				Motorcycle_Controller.self.transform.position = AirportManager.currentEndPoint.transform.position+AirportManager.currentEndPoint.transform.up*5.0f+new Vector3(0,1,0);
+				Motorcycle_Controller.self.transform.position = AirportManager.currentEndPoint.transform.position+AirportManager.currentEndPoint.transform.up*5.0f+Vector3.up;
 				Motorcycle_Controller.self.transform.forward =  AirportManager.currentEndPoint.transform.up*-1;
 				Instructor.hideAllInstruction();
 			}

@@ -43,7 +43,7 @@ public class MeshRadar : MonoBehaviour {
 			//--static radar--
 
 			transform.localEulerAngles = new Vector3(0.0f, 0.0f, Motorcycle_Controller.self.body.transform.eulerAngles.y);
-			planeOverlay.transform.eulerAngles = new Vector3(0.0f, 0.0f, 0.0f);	//always pointing same way
+			planeOverlay.transform.eulerAngles = Vector3.zero;	//always pointing same way
 
 			//--end--
 
@@ -58,13 +58,13 @@ public class MeshRadar : MonoBehaviour {
 				}
 
 				Vector3 vecToEnd = Motorcycle_Controller.self.body.transform.position - AirportManager.currentEndPoint.transform.position;
-				float angle = Mathf.Atan2(vecToEnd.z, vecToEnd.x)   * 57.2957795f;
+				float angle = Mathf.Atan2(vecToEnd.z, vecToEnd.x)   * Mathf.Rad2Deg;
 				
 				otherNeedleBit.transform.localEulerAngles = new Vector3(0.0f, 0.0f, angle);
 			}
 			else {
 				Vector3 vectorToNeedle = Motorcycle_Controller.self.body.transform.position - AirportManager.currentMidPoint.transform.position;
-				float needleAngle = Mathf.Atan2(vectorToNeedle.z, vectorToNeedle.x)   * 57.2957795f;
+				float needleAngle = Mathf.Atan2(vectorToNeedle.z, vectorToNeedle.x)   * Mathf.Rad2Deg;
 				
 				needleBit.transform.localEulerAngles = new Vector3(0.0f, 0.0f, needleAngle);
 			}
@@ -140,10 +140,10 @@ public class MeshRadar : MonoBehaviour {
 							texes[i].transform.localScale = Vector3.one*scale * bounce;
 							
 							//point at logo
-							Vector3 start = new Vector3(0.0f, 0.0f, 0.0f);
+							Vector3 start = Vector3.zero;
 							Vector3 end = new Vector3(distToTarget.x, distToTarget.y, 0.0f);
 							
-							float angle = Mathf.Atan2(end.y - start.y, end.x - start.x)   * 57.2957795f;
+							float angle = Mathf.Atan2(end.y - start.y, end.x - start.x)   * Mathf.Rad2Deg;
 							
 							texes[i].transform.localEulerAngles = new Vector3(0.0f, 0.0f, angle - 90);
 						}
@@ -184,8 +184,8 @@ public class MeshRadar : MonoBehaviour {
 			
 			//put it in
 			radarTex.transform.localPosition  = new Vector3(0.0f, 0.0f, -0.04f);
-			radarTex.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f) * dotScale;
-			radarTex.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
+			radarTex.transform.localScale = Vector3.one * dotScale;
+			radarTex.transform.localEulerAngles = Vector3.zero;
 
 			//--colour stuff--
 			if(forceGreen) {

@@ -6,7 +6,7 @@ namespace UnityEngine;
 public static class Mathf {
 	public const float PI = (float)Math.PI;
 	public const float Deg2Rad = PI / 180f;
-	public const float Rad2Deg = 180f / PI;
+	public const float Rad2Deg = (float)(180 / Math.PI);
 
 	public static float Abs(float f) => Math.Abs(f);
 	public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
