@@ -289,9 +289,9 @@ public class LevelScript : MonoBehaviour {
 				Instructor.hideAllInstruction();
 			}
 
-			Vector3 distanceToMidPoint = AirportManager.currentEndPoint.transform.position - Motorcycle_Controller.self.transform.position;
-			distanceToMidPoint.Scale(new Vector3(1.0f, 0.0f, 1.0f));
-			float distance = distanceToMidPoint.magnitude;
+			Vector3 distanceToEndPoint = AirportManager.currentEndPoint.transform.position - Motorcycle_Controller.self.transform.position;
+			distanceToEndPoint.Scale(new Vector3(1.0f, 0.0f, 1.0f));
+			float distance = distanceToEndPoint.magnitude;
 
 			bool pastMiddle = distance < 35.0f;
 

@@ -617,20 +617,20 @@ public static bool hasCrashed { get {
                             else
                             {
 
-                                float distanceInKM = ((AirportManager.currentEndPoint.transform.position - self.transform.position).magnitude);
+                                float distance = (AirportManager.currentEndPoint.transform.position - self.transform.position).magnitude;
 
 
 
-                                MooHud.setText(string.Format("Distance: {0}", TT.blue(TT.formatLargeCurrency((int)distanceInKM * 10) + "m")));
+                                MooHud.setText(string.Format("Distance: {0}", TT.blue(TT.formatLargeCurrency((int)distance * 10) + "m")));
                             }
                         }
                         else if (pastMidPoint)
                         {
-                            float distanceInKM = ((AirportManager.currentEndPoint.transform.position - self.transform.position).magnitude);
+                            float distance = (AirportManager.currentEndPoint.transform.position - self.transform.position).magnitude;
 
                                 
 
-                                MooHud.setText(string.Format("Distance: {0}", TT.blue(TT.formatLargeCurrency((int)distanceInKM*10) + "m")));
+                                MooHud.setText(string.Format("Distance: {0}", TT.blue(TT.formatLargeCurrency((int)distance*10) + "m")));
                         }
                         else
                         {
