@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Motorcycle_Controller : MonoBehaviour {
 	
-	public const float MIN_PICKUP_DISTANCE=(3);
+	public const float MIN_PICKUP_DISTANCE=3;
 
     private bool cancelPlaneForces;
     private bool cancelHeliForces;
@@ -1536,9 +1536,7 @@ public static bool hasCrashed { get {
         float topLine = 394.0f;
 
 		if(ControlHandler.throttleAmount<0.1f) {
-			float targ = 0;
-
-			pushForce = targ;
+			pushForce = 0;
 			engineTargHelicopter=0;
 		}
 		else if(ControlHandler.throttleAmount<0.4f) {
@@ -1572,7 +1570,6 @@ public static bool hasCrashed { get {
 				engineTargHelicopter=1f;
 		}
 		else if(ControlHandler.throttleAmount<0.55f) {
-			float factor = (ControlHandler.throttleAmount - 0.4f) / (0.15f);
 				pushForce = topLine ;
 				engineTargHelicopter=1f;
 		}

@@ -10,7 +10,7 @@ public class NativeTools
     {
         AndroidJavaClass cls_Locky = new AndroidJavaClass( "com.sickle.lockpack.Locky" );
         AndroidJavaObject objectA = new AndroidJavaObject( "java.lang.String", new object[] { inString } );
-        int returningA = 0+cls_Locky.CallStatic<int>( "quickLog", new object[] {objectA});
+        cls_Locky.CallStatic<int>( "quickLog", new object[] {objectA});
     }
 	
     public static string getPackages()
@@ -21,9 +21,7 @@ public class NativeTools
         	AndroidJNI.AttachCurrentThread();
 	        AndroidJavaClass cls_Locky = new AndroidJavaClass( "com.sickle.lockpack.Locky" );
 	
-	        string response = cls_Locky.CallStatic<string>( "getPackages");
-	
-	        return response;
+	        return cls_Locky.CallStatic<string>( "getPackages");
 		}		
 		return "Skipping package check...";
     }
@@ -36,7 +34,7 @@ public class NativeTools
         	AndroidJNI.AttachCurrentThread();
 	        AndroidJavaClass cls_Locky = new AndroidJavaClass( "com.sickle.lockpack.Locky" );
 	
-	        int response = cls_Locky.CallStatic<int>( "runGarbageCollector");
+	        cls_Locky.CallStatic<int>( "runGarbageCollector");
 		}		
     }
 	
@@ -48,7 +46,7 @@ public class NativeTools
         	AndroidJNI.AttachCurrentThread();
 	        AndroidJavaClass cls_Locky = new AndroidJavaClass( "com.sickle.lockpack.Locky" );
 	
-	        int response = cls_Locky.CallStatic<int>( "setWakeLock");
+	        cls_Locky.CallStatic<int>( "setWakeLock");
 		}		
     }
     public static void clearWakeLock()
@@ -59,7 +57,7 @@ public class NativeTools
         	AndroidJNI.AttachCurrentThread();
 	        AndroidJavaClass cls_Locky = new AndroidJavaClass( "com.sickle.lockpack.Locky" );
 	
-	        int response = cls_Locky.CallStatic<int>( "clearWakeLock");
+	        cls_Locky.CallStatic<int>( "clearWakeLock");
 		}
     }
     public static void simClick()
@@ -69,7 +67,7 @@ public class NativeTools
         	AndroidJNI.AttachCurrentThread();
 	        AndroidJavaClass cls_Locky = new AndroidJavaClass( "com.sickle.lockpack.Locky" );
 	
-	        int response = cls_Locky.CallStatic<int>( "simClick", 0 );
+	        cls_Locky.CallStatic<int>( "simClick", 0 );
 		}
     }
     public static void setContext()
@@ -79,7 +77,7 @@ public class NativeTools
         	AndroidJNI.AttachCurrentThread();
 			AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
 			AndroidJavaClass cls_Locky = new AndroidJavaClass( "com.sickle.lockpack.Locky" );
-	        int response = cls_Locky.CallStatic<int>( "setContext", activity );
+	        cls_Locky.CallStatic<int>( "setContext", activity );
 		}
     }
 	
