@@ -588,7 +588,7 @@ public static bool hasCrashed { get {
                         noFlyTimer--;
                         if (noFlyTimer == -1)
                         {
-                            Persistent.crash_reason = Persistent.CRAASH_REASON_OOB;
+                            Persistent.crash_reason = Persistent.CRASH_REASON_OOB;
                             LevelManager.LevelCrash();
                         }
                     }

@@ -44,8 +44,8 @@ public class Persistent : MonoBehaviour
     public static int CRASH_REASON_TOOCLOSE = 0;
     public static int CRASH_REASON_CRASH = 1;
     public static int CRASH_REASON_ROUGH_LANDING = 2;
-    public static int CRAASH_REASON_OUT_OF_MISSILES = 3;
-    public static int CRAASH_REASON_OOB = 4;
+    public static int CRASH_REASON_OUT_OF_MISSILES = 3;
+    public static int CRASH_REASON_OOB = 4;
 
     void Awake() {
         if (!m_created) {
